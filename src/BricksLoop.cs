@@ -7,7 +7,6 @@ using System.Collections;
 /// </summary>
 public class BricksLoop : MonoBehaviour {
 	public GameObject[] arrBricks;
-	public GameObject newBricks;
 	public GameObject sprOOPS;
 	public float SpeedOfBricks = 10f;
 	public bool bTouchTileState = true;
@@ -23,7 +22,7 @@ public class BricksLoop : MonoBehaviour {
 			GameObject.FindWithTag("stack" + i).tag = "stack" + (i - 1);
 		}
 		int rand = Random.Range(0, arrBricks.Length);
-		newBricks = (GameObject)Instantiate(arrBricks[rand]);
+		GameObject newBricks = (GameObject)Instantiate(arrBricks[rand]);
 		newBricks.transform.parent = transform;
 		newBricks.transform.localPosition = new Vector3(0, 790, 0);
 		newBricks.transform.localScale = Vector3.one;

@@ -149,6 +149,7 @@ public class GameTests {
 		TapTile(true);
 		TapTile(true);
 		Assert.Single(Engine.objects, go => go.tag == "stack0");
+		Assert.DoesNotContain(rows[1], Engine.objects);
 	}
 
 	[Fact]
