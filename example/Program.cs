@@ -78,20 +78,21 @@ public static class Program {
 		return new AudioClip { name = name };
 	}
 
+	static GameObject Sounds (GameObject go) {
+		go.GetComponent<ExplosionSound>().HitSound = Clip("hit");
+		go.GetComponent<ExplosionSound>().ExplosionClip = Clip("explosion");
+		return go;
+	}
+
 	static Transform Camera () {
-		GameObject camera = Make("Camera", null, 0, 0, typeof(ExplosionSound), typeof(AudioSource));
-		camera.GetComponent<ExplosionSound>().HitSound = Clip("hit");
-		camera.GetComponent<ExplosionSound>().ExplosionClip = Clip("explosion");
-		return camera.transform;
+		return Sounds(Make("Camera", null, 0, 0, typeof(ExplosionSound), typeof(AudioSource))).transform;
 	}
 
 	static GameObject Monster (string tag, Transform parent, float x, float size, int hp) {
-		GameObject monster = Make(tag, parent, x, 274, typeof(Monsters), typeof(UISprite), typeof(ExplosionSound), typeof(AudioSource), typeof(BoxCollider2D));
+		GameObject monster = Sounds(Make(tag, parent, x, 274, typeof(Monsters), typeof(UISprite), typeof(ExplosionSound), typeof(AudioSource), typeof(BoxCollider2D)));
 		monster.tag = tag;
 		monster.GetComponent<UISprite>().spriteName = tag + "_1";
 		monster.GetComponent<Monsters>().hp = hp;
-		monster.GetComponent<ExplosionSound>().HitSound = Clip("hit");
-		monster.GetComponent<ExplosionSound>().ExplosionClip = Clip("explosion");
 		monster.GetComponent<BoxCollider2D>().size = new Vector2(size, size);
 		return monster;
 	}
