@@ -2,12 +2,12 @@ using UnityEngine;
 using System.Collections;
 
 public class Portal : MonoBehaviour {
-	private string NamOfGameObject;
+	private string NameOfGameObject;
 	public float animDelay = 0.07f;
 	// Use this for initialization
 	void Start () {
 		// The object name is the sprite prefix, e.g. name_1 to name_5.
-		NamOfGameObject = gameObject.name;
+		NameOfGameObject = gameObject.name;
 		StartCoroutine("SpriteAnimation");
 	}
 	
@@ -15,15 +15,15 @@ public class Portal : MonoBehaviour {
 	void Update () {
 	}
 	public IEnumerator SpriteAnimation() {	//making sprite animation		
-		gameObject.GetComponent<UISprite>().spriteName = NamOfGameObject + "_1";		
+		gameObject.GetComponent<UISprite>().spriteName = NameOfGameObject + "_1";		
 		yield return new WaitForSeconds(animDelay);
-		gameObject.GetComponent<UISprite>().spriteName = NamOfGameObject + "_2";	
+		gameObject.GetComponent<UISprite>().spriteName = NameOfGameObject + "_2";	
 		yield return new WaitForSeconds(animDelay);
-		gameObject.GetComponent<UISprite>().spriteName = NamOfGameObject + "_3";	
+		gameObject.GetComponent<UISprite>().spriteName = NameOfGameObject + "_3";	
 		yield return new WaitForSeconds(animDelay);
-		gameObject.GetComponent<UISprite>().spriteName = NamOfGameObject + "_4";	
+		gameObject.GetComponent<UISprite>().spriteName = NameOfGameObject + "_4";	
 		yield return new WaitForSeconds(animDelay);
-		gameObject.GetComponent<UISprite>().spriteName = NamOfGameObject + "_5";		
+		gameObject.GetComponent<UISprite>().spriteName = NameOfGameObject + "_5";		
 		yield return new WaitForSeconds(animDelay);
 		// Restarts itself to loop the five frames while the object is active.
 		StartCoroutine("SpriteAnimation");			
